@@ -1,0 +1,8 @@
+namespace Galmedor.HeartScore.Framework.Entities
+{
+    class Patient
+    {
+        public Patient()
+        { }
+    }
+}
