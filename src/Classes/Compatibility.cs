@@ -1,12 +1,9 @@
 using System;
-using Galmedor.HeartScore.Framework.DataBaseManager;
 
 using Galmedor.HeartScore.Framework.Collections;
 using Galmedor.HeartScore.Framework.Entities;
 using System.Web;
 using Galmedor.HeartScore.Framework.Helpers;
-using Galmedor.HeartScore.Framework.Dictionary;
-using Galmedor.HeartScore.Framework.Enum;
 using System.Runtime.Remoting.Metadata.W3cXsd2001;
 
 namespace Galmedor.HeartScore.Framework.Classes

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Text;
 using Galmedor.HeartScore.Framework.Helpers;
-using Galmedor.HeartScore.Framework.Helpers.Formula;
+using static Galmedor.HeartScore.Framework.Helpers.Formula;
 
 namespace Galmedor.HeartScore.Framework.Classes {
 	public class Html {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Galmedor.HeartScore.Framework;
 using Galmedor.HeartScore.Framework.Helpers;
-using Galmedor.HeartScore.Framework.Dictionary;
-using Galmedor.HeartScore.Framework.Enum;
 using Galmedor.HeartScore.Framework.Entities;
 
 namespace Galmedor.HeartScore.Framework.Classes

@@ -1,5 +1,5 @@
 using System;
-using Galmedor.HeartScore.Framework.Helpers.Formula;
+using static Galmedor.HeartScore.Framework.Helpers.Formula;
 using System.Xml;
 using System.Globalization;
 using Galmedor.HeartScore.Framework.Collections;

@@ -1,5 +1,5 @@
 using System;
-using Galmedor.HeartScore.Framework.Helpers.Formula;
+using static Galmedor.HeartScore.Framework.Helpers.Formula;
 
 namespace Galmedor.HeartScore.Framework.Entities {
 	public struct Step {

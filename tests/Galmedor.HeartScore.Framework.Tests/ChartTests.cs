@@ -1,0 +1,39 @@
+using System.Drawing;
+using System.IO;
+using Galmedor.HeartScore.Framework.Helpers;
+using Xunit;
+
+namespace Galmedor.HeartScore.Framework.Tests
+{
+    public class ChartTests
+    {
+        [Fact]
+        public void DrawBarChartImage_WritesJpegWithBothRisksAndLabels()
+        {
+            Formula formula = new Formula();
+            formula.ExamRisk = 12;
+            formula.GoalRisk = 3;
+            Chart chart = new Chart();
+            string file = Path.Combine(Path.GetTempPath(), "hs_test_bar.jpg");
+
+            Assert.Equal(file, chart.DrawBarChartImage(file, formula, new LocalVersion()));
+
+            using (Bitmap image = new Bitmap(file))
+            {
+                Assert.Equal(Chart.BAR_CHART_WIDTH, image.Width);
+                Assert.Equal(Chart.BAR_CHART_HEIGHT, image.Height);
+                Assert.True(image.RawFormat.Equals(System.Drawing.Imaging.ImageFormat.Jpeg));
+                Assert.True(IsNear(image.GetPixel(100, 200), Misc.GetColorForRisk(12)));
+                Assert.True(IsNear(image.GetPixel(300, 250), Misc.GetColorForRisk(3)));
+            }
+            Assert.Equal(2, chart.ChartLabels.Count);
+            Assert.StartsWith("(1)", (string)chart.ChartLabels[1]);
+            Assert.StartsWith("(2)", (string)chart.ChartLabels[2]);
+        }
+
+        private static bool IsNear(Color a, Color b)
+        {
+            return System.Math.Abs(a.R - b.R) < 40 && System.Math.Abs(a.G - b.G) < 40 && System.Math.Abs(a.B - b.B) < 40;
+        }
+    }
+}
