@@ -241,12 +241,12 @@ namespace Galmedor.HeartScore.Framework.Helpers
             if (xmlFilePath != null)
             {
                 StreamReader sr = new
-                StreamReader(xmlFilePath + "\\" + rm.GetString("RecommendationsFileName"));
+                StreamReader(Path.Combine(xmlFilePath, rm.GetString("RecommendationsFileName")));
                 sRecom = sr.ReadToEnd();
                 sr.Close();
 
                 sr = new
-                StreamReader(xmlFilePath + "\\" + rm.GetString("DictionaryFileName"));
+                StreamReader(Path.Combine(xmlFilePath, rm.GetString("DictionaryFileName")));
                 sDict = sr.ReadToEnd();
                 sr.Close();
 

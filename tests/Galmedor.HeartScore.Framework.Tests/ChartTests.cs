@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.IO;
+using Galmedor.HeartScore.Framework.Classes;
 using Galmedor.HeartScore.Framework.Helpers;
 using Xunit;
 
@@ -29,6 +30,25 @@ namespace Galmedor.HeartScore.Framework.Tests
             Assert.Equal(2, chart.ChartLabels.Count);
             Assert.StartsWith("(1)", (string)chart.ChartLabels[1]);
             Assert.StartsWith("(2)", (string)chart.ChartLabels[2]);
+        }
+
+        [Fact]
+        public void DrawPieChartImage_SharesTheFactorsAboveTheAverage()
+        {
+            Session session = Examination.Create("europehigh", "Male", 60, 160, 7, 0);
+            Chart chart = new Chart();
+
+            Assert.Equal(session.FilePieChart, chart.DrawPieChartImage(session.FilePieChart, session.formula, session.currentVersion));
+
+            using (Bitmap image = new Bitmap(session.FilePieChart))
+            {
+                Assert.Equal(Chart.PIE_CHART_WIDTH, image.Width);
+                Assert.True(IsNear(image.GetPixel(130, 150), Color.Blue));
+                Assert.True(IsNear(image.GetPixel(40, 70), Color.FromArgb(255, 206, 33)));
+            }
+            Assert.Equal(2, chart.ChartLabels.Count);
+            Assert.Equal("(1) Systolic blood pressure (75%)", chart.ChartLabels[0]);
+            Assert.Equal("(2) Total cholesterol (25%)", chart.ChartLabels[1]);
         }
 
         private static bool IsNear(Color a, Color b)

@@ -1,0 +1,32 @@
+using System;
+using Galmedor.HeartScore.Framework.Classes;
+using Galmedor.HeartScore.Framework.Entities;
+using Galmedor.HeartScore.Framework.Helpers;
+
+namespace Galmedor.HeartScore.Framework.Tests
+{
+    /// <summary>A windows session holding one examination, as the HeartScore programs fill it.</summary>
+    internal static class Examination
+    {
+        public static Session Create(string version, string sex, int age, int sbp, double cholesterol, int smoker)
+        {
+            Session session = new Session("windows");
+            session.currentVersion = LocalVersion.Load(version);
+            Formula formula = session.formula;
+            formula.ExaminationDate = new DateTime(2026, 6, 15);
+            formula.PatientDOB = formula.ExaminationDate.AddYears(-age).AddMonths(-1);
+            formula.PatientSex = sex;
+            formula.PatientName = "Jane Doe";
+            formula.ExamSbp = sbp;
+            formula.ExamCholesterol = cholesterol;
+            formula.ExamSmoker = smoker;
+            formula.RiskModel = version;
+            formula.SbpUnitDefault = Parameter.sbpBaseUnit;
+            formula.CholesterolUnitDisplay = Parameter.cholesterolBaseUnit;
+            session.loadGoalsValues(sex);
+            session.FilesTempPath = System.IO.Path.GetTempPath();
+            formula.ComputeRisks(session.currentVersion.CurrentRiskChart, true, session.currentVersion.CurrentNumberFormat);
+            return session;
+        }
+    }
+}
