@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Specialized;
+using Galmedor.HeartScore.Framework.Helpers;
 
 namespace Galmedor.HeartScore.Windows.Classes
 {
@@ -8,7 +9,7 @@ namespace Galmedor.HeartScore.Windows.Classes
     public static StringCollection CsvValues(string ListName)
     {
       StringCollection ret = new StringCollection();
-      string text = "";      
+      string text = Misc.GetAppSetting(ListName);      
 
       string[] stringArray = text.Split(new Char[] { ',' });
       for (int i = 0; i <= stringArray.Length - 1; i++)
@@ -26,7 +27,7 @@ namespace Galmedor.HeartScore.Windows.Classes
     public static NameValueCollection CsvValuePairs(string ListName, char Separator)
     {
       NameValueCollection ret = new NameValueCollection();
-      string text = "";
+      string text = Misc.GetAppSetting(ListName);
       string[] stringArray = text.Split(new Char[] { Separator });
       for (int i = 0; i < stringArray.Length - 1; i+= 2 )
       {
