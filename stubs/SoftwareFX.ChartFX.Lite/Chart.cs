@@ -74,9 +74,9 @@ namespace SoftwareFX.ChartFX.Lite
                     top += font.Height + 4;
                 }
                 List<string> legend = new List<string>();
-                for (int i = 0; (LegendBox || SerLegBox) && i < Math.Max(SerLeg.Count, Legend.Count); i++)
+                for (int i = 0; (LegendBox || SerLegBox) && i < SerLeg.Count; i++)
                 {
-                    legend.Add((Legend[i] + " " + SerLeg[i]).Trim());
+                    legend.Add(Gallery == Gallery.Pie ? Legend[i] + " " + SerLeg[i] : SerLeg[i]);
                 }
                 int legendWidth = 0;
                 foreach (string text in legend)
@@ -123,7 +123,7 @@ namespace SoftwareFX.ChartFX.Lite
                     {
                         g.DrawLine(Pens.LightGray, area.Left, y(v), area.Right, y(v));
                     }
-                    g.DrawString(AxisY.LabelsFormat.ToString(v), font, Brushes.Black, area.Left, y(v) - font.Height);
+                    g.DrawString(AxisY.LabelsFormat.ToString(v), font, Brushes.Black, area.Left, Math.Max(area.Top, y(v) - font.Height));
                 }
                 g.DrawString(AxisY.Title.Text ?? "", font, Brushes.Black, area.Left + 40, area.Top);
                 float slot = (float)area.Width / points;

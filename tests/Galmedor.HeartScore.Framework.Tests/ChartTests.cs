@@ -1,3 +1,5 @@
+using System;
+using System.Data;
 using System.Drawing;
 using System.IO;
 using Galmedor.HeartScore.Framework.Classes;
@@ -49,6 +51,39 @@ namespace Galmedor.HeartScore.Framework.Tests
             Assert.Equal(2, chart.ChartLabels.Count);
             Assert.Equal("(1) Systolic blood pressure (75%)", chart.ChartLabels[0]);
             Assert.Equal("(2) Total cholesterol (25%)", chart.ChartLabels[1]);
+        }
+
+        [Fact]
+        public void DrawProgressChartImage_DrawsTheRiskOfEachExamination()
+        {
+            Session session = Examination.Create("europehigh", "Male", 60, 160, 7, 1);
+            DataTable table = new DataTable();
+            table.Columns.Add("examDate", typeof(DateTime));
+            table.Columns.Add("risk", typeof(double));
+            table.Columns.Add("goalRisk", typeof(double));
+            table.Rows.Add(new DateTime(2025, 6, 1), 20.0, 5.0);
+            table.Rows.Add(new DateTime(2026, 6, 1), 12.0, 5.0);
+            string file = session.getProgressChartFile("risk");
+            Chart chart = new Chart();
+
+            Assert.Equal(file, chart.DrawProgressChartImage(file, table, session.formula, session.currentVersion, "risk", "Risk"));
+
+            int orange = 0, green = 0;
+            using (Bitmap image = new Bitmap(file))
+            {
+                Assert.Equal(600, image.Width);
+                Assert.Equal(300, image.Height);
+                for (int x = 0; x < image.Width; x += 2)
+                {
+                    for (int y = 0; y < image.Height; y += 2)
+                    {
+                        orange += IsNear(image.GetPixel(x, y), Color.Orange) ? 1 : 0;
+                        green += IsNear(image.GetPixel(x, y), Color.LightGreen) ? 1 : 0;
+                    }
+                }
+            }
+            Assert.True(orange > 50);
+            Assert.True(green > 50);
         }
 
         private static bool IsNear(Color a, Color b)

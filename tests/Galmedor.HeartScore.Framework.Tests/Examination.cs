@@ -2,6 +2,10 @@ using System;
 using Galmedor.HeartScore.Framework.Classes;
 using Galmedor.HeartScore.Framework.Entities;
 using Galmedor.HeartScore.Framework.Helpers;
+using Xunit;
+
+// Session.defaultVersion, the Models list and the configuration are process-wide: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Galmedor.HeartScore.Framework.Tests
 {
