@@ -9,11 +9,9 @@ using SoftwareFX.ChartFX.Lite.Base;
 
 namespace SoftwareFX.ChartFX.Lite
 {
-    /// <summary>A chart of series of values, painted on a Graphics.</summary>
+    /// <summary>A chart of series of Value, painted on a Graphics.</summary>
     public class Chart : IDisposable
     {
-        private double[,] values = new double[0, 0];
-
         public Indexed<ChartTitle> Title = new Indexed<ChartTitle>(() => new ChartTitle());
         public Indexed<PointStyle> Point = new Indexed<PointStyle>(() => new PointStyle());
         public Indexed<SeriesStyle> Series = new Indexed<SeriesStyle>(() => new SeriesStyle());
@@ -21,7 +19,7 @@ namespace SoftwareFX.ChartFX.Lite
         public Indexed<string> Legend = new Indexed<string>(() => "");
         public Axis AxisX = new Axis();
         public Axis AxisY = new Axis();
-        public ValueAccess Value;
+        public double[,] Value = new double[0, 0];
 
         public Gallery Gallery = Gallery.Bar;
         public Stacked Stacked = Stacked.No;
@@ -30,15 +28,10 @@ namespace SoftwareFX.ChartFX.Lite
         public int LeftGap = 10, RightGap = 10, TopGap = 10, BottomGap = 10, LineWidth = 1;
         public int Width = 400, Height = 300;
 
-        public Chart()
-        {
-            Value = new ValueAccess(this);
-        }
-
-        /// <summary>Starts a new set of data: the values of each series at each point.</summary>
+        /// <summary>Starts a new set of data: the Value of each series at each point.</summary>
         public void OpenData(COD type, int series, int points)
         {
-            values = new double[series, points];
+            Value = new double[series, points];
             Series.Grow(series);
         }
 
@@ -47,11 +40,11 @@ namespace SoftwareFX.ChartFX.Lite
         {
         }
 
-        /// <summary>Sets AxisY.Min and AxisY.Max from the values.</summary>
+        /// <summary>Sets AxisY.Min and AxisY.Max from the Value.</summary>
         public void RecalcScale()
         {
             double min = 0, max = 0;
-            foreach (double v in values)
+            foreach (double v in Value)
             {
                 min = Math.Min(min, v);
                 max = Math.Max(max, v);
@@ -62,7 +55,7 @@ namespace SoftwareFX.ChartFX.Lite
 
         public void Paint(Graphics g, Rectangle rect, PaintFlags flags)
         {
-            int series = values.GetLength(0), points = values.GetLength(1);
+            int series = Value.GetLength(0), points = Value.GetLength(1);
             using (Font font = new Font(FontFamily.GenericSansSerif, 9f))
             {
                 g.Clear(BackColor);
@@ -147,13 +140,13 @@ namespace SoftwareFX.ChartFX.Lite
             double total = 0;
             for (int p = 0; p < points; p++)
             {
-                total += Math.Max(0, values[0, p]);
+                total += Math.Max(0, Value[0, p]);
             }
             int size = Math.Min(area.Width, area.Height);
             float start = -90;
             for (int p = 0; p < points && total > 0; p++)
             {
-                float sweep = (float)(Math.Max(0, values[0, p]) / total * 360);
+                float sweep = (float)(Math.Max(0, Value[0, p]) / total * 360);
                 using (Brush brush = new SolidBrush(Point[p].Color))
                 {
                     g.FillPie(brush, area.Left, area.Top, size, size, start, sweep);
@@ -171,7 +164,7 @@ namespace SoftwareFX.ChartFX.Lite
                 double bottom = AxisY.Min;
                 for (int s = 0; s < series; s++)
                 {
-                    double v = values[s, p];
+                    double v = Value[s, p];
                     if (v < 0)
                     {
                         continue;
@@ -202,7 +195,7 @@ namespace SoftwareFX.ChartFX.Lite
                 PointF[] line = new PointF[points];
                 for (int p = 0; p < points; p++)
                 {
-                    line[p] = new PointF(left + p * slot + slot / 2, y(values[s, p]));
+                    line[p] = new PointF(left + p * slot + slot / 2, y(Value[s, p]));
                 }
                 if (Series[s].Gallery == Gallery.Area && points > 0)
                 {
@@ -227,23 +220,6 @@ namespace SoftwareFX.ChartFX.Lite
 
         public void Dispose()
         {
-        }
-
-        /// <summary>Value[series, point]: the chart's data.</summary>
-        public class ValueAccess
-        {
-            private readonly Chart chart;
-
-            internal ValueAccess(Chart chart)
-            {
-                this.chart = chart;
-            }
-
-            public double this[int series, int point]
-            {
-                get { return chart.values[series, point]; }
-                set { chart.values[series, point] = value; }
-            }
         }
     }
 
