@@ -24,9 +24,8 @@ namespace Galmedor.HeartScore.Framework.Tests
         {
             StringCollection items = Lists.CsvValues("NoSuchList");
 
-            Assert.Equal(1, items.Count);
-            Assert.Equal("", items[0]);
-            Assert.Equal(0, Lists.CsvValuePairs("NoSuchList").Count);
+            Assert.Equal("", Assert.Single(items));
+            Assert.Empty(Lists.CsvValuePairs("NoSuchList"));
         }
     }
 }
