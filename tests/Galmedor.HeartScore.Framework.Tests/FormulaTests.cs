@@ -23,8 +23,8 @@ namespace Galmedor.HeartScore.Framework.Tests
         public void ComputeRisks_ClampsAgeSbpAndCholesterolToTheChart()
         {
             Formula inside = Examination.Create("europehigh", "Male", 65, 180, 8, 1).formula;
-            Formula outside = Examination.Create("europehigh", "Male", 70, 200, 9.5, 1).formula;
-            Formula young = Examination.Create("europehigh", "Male", 30, 140, 5, 0).formula;
+            Formula outside = Examination.Create("europehigh", "Male", 66, 181, 8.1, 1).formula;
+            Formula young = Examination.Create("europehigh", "Male", 39, 140, 5, 0).formula;
             Formula forty = Examination.Create("europehigh", "Male", 40, 140, 5, 0).formula;
 
             Assert.Equal(inside.ExamRisk, outside.ExamRisk);

@@ -22,12 +22,17 @@ namespace Galmedor.HeartScore.Framework.Tests
         }
 
         [Theory]
-        [InlineData(0.5, 0, 140, 33)]
+        [InlineData(0.99, 0, 140, 33)]
         [InlineData(1, 132, 189, 0)]
+        [InlineData(1.99, 132, 189, 0)]
         [InlineData(2, 247, 247, 0)]
-        [InlineData(4.9, 239, 181, 0)]
+        [InlineData(2.99, 247, 247, 0)]
+        [InlineData(3, 239, 181, 0)]
+        [InlineData(4.99, 239, 181, 0)]
         [InlineData(5, 214, 41, 25)]
-        [InlineData(14.9, 189, 33, 25)]
+        [InlineData(9.99, 214, 41, 25)]
+        [InlineData(10, 189, 33, 25)]
+        [InlineData(14.99, 189, 33, 25)]
         [InlineData(15, 156, 26, 17)]
         public void GetColorForRisk_FollowsTheRiskBands(double risk, int r, int g, int b)
         {
