@@ -36,13 +36,20 @@ namespace Galmedor.HeartScore.Example
                 return 0;
             }
 
-            // The ASP.NET host's part: the application's folder, its bin and its Web.config.
+            // The ASP.NET host's part: the application's folder, its bin, its files and its Web.config.
             string site = Path.Combine(Path.GetFullPath(args[6]), "web");
             string bin = Path.Combine(site, "bin");
             Directory.CreateDirectory(bin);
             foreach (string assembly in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll").Concat(new[] { typeof(Program).Assembly.Location }))
             {
                 File.Copy(assembly, Path.Combine(bin, Path.GetFileName(assembly)), true);
+            }
+            string files = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "files");
+            foreach (string file in Directory.GetFiles(files, "*", SearchOption.AllDirectories))
+            {
+                string copy = Path.Combine(site, "files", file.Substring(files.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy, true);
             }
             File.WriteAllText(Path.Combine(site, "Web.config"),
                 "<?xml version=\"1.0\"?>\n<configuration>\n  <appSettings>\n"
