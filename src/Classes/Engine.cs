@@ -107,7 +107,7 @@ namespace Galmedor.HeartScore.Framework.Classes
             session.advice["GSBP"]= session.advice["GSBP"].ToString().Replace("%VALUE%", session.formula.ExamSbp.ToString());
 			session.advice["GSmoker"]=session.advice["GSmoker"].ToString().Replace("%VALUE%", session.formula.ExamSmoker.ToString());
 
-            session.advice["GCholesterol"] = session.advice["GCholesterol"].ToString().Replace("%GOAL%", session.formula.GoalCholesterol.ToString());
+            session.advice["GCholesterol"] = session.advice["GCholesterol"].ToString().Replace("%GOAL%", Converters.CholesterolValueString(session.formula.GoalCholesterol, session.formula.CholesterolUnitDisplay, false));
             session.advice["GSBP"] = session.advice["GSBP"].ToString().Replace("%GOAL%", session.formula.GoalSbp.ToString());
 			session.advice["GSmoker"]=session.advice["GSmoker"].ToString().Replace("%GOAL%", session.formula.GoalSmoker.ToString());
 		

@@ -179,7 +179,7 @@ namespace Galmedor.HeartScore.Framework.Classes
             list.Add(new ListItem("", "0"));
 
             bool showInmgdl = String.Compare(unit, "mg/dl", true) == 0;
-            for (double i = min; i <= max; i += step)
+            for (double i = min; i <= max + step / 2; i += step)
             {
                 double d = Math.Round(i, 2);
                 string str = "";

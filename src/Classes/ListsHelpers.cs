@@ -32,7 +32,7 @@ namespace Galmedor.HeartScore.Framework.Classes
 			String csv=listValues;
 			String[] items=csv.Split(Separator);
 			
-			for (int i = 0; i <= items.Length - 1; i += 2)
+			for (int i = 0; i < items.Length - 1; i += 2)
 			{
                 pairValues.Add(items[i], items[i + 1]);
 			}	

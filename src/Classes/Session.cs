@@ -341,7 +341,7 @@ namespace Galmedor.HeartScore.Framework.Classes
             }
 
             dictionnaryValue = currentVersion.Translate(label);
-            if (dictionnaryValue == null || dictionnaryValue.Trim() == String.Empty)
+            if ((dictionnaryValue == null || dictionnaryValue.Trim() == String.Empty) && defaultVersion != null)
             {
                 dictionnaryValue = defaultVersion.Translate(label);
             }

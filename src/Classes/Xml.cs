@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text;
 using System.Xml;
 using System.IO;
@@ -134,7 +135,7 @@ namespace Galmedor.HeartScore.Framework.Classes
                                 f.ExamSbp = Int32.Parse(xmlIn.ReadString());
                                 break;
                             case "ExamCholesterol":
-                                f.ExamCholesterol = Double.Parse(xmlIn.ReadString());
+                                f.ExamCholesterol = Double.Parse(xmlIn.ReadString().Replace(',', '.'), CultureInfo.InvariantCulture);
                                 break;
                             case "ExamSmoker":
                                 f.ExamSmoker = Int32.Parse(xmlIn.ReadString());
@@ -143,7 +144,7 @@ namespace Galmedor.HeartScore.Framework.Classes
                                 f.GoalSbp = Int32.Parse(xmlIn.ReadString());
                                 break;
                             case "GoalCholesterol":
-                                f.GoalCholesterol = Double.Parse(xmlIn.ReadString());
+                                f.GoalCholesterol = Double.Parse(xmlIn.ReadString().Replace(',', '.'), CultureInfo.InvariantCulture);
                                 break;
                             case "GoalSmoker":
                                 f.GoalSmoker = Int32.Parse(xmlIn.ReadString());
@@ -158,10 +159,10 @@ namespace Galmedor.HeartScore.Framework.Classes
                     }
                 }            
             }
-            catch
+            finally
             {
+                xmlIn.Close();
             }
-            xmlIn.Close();
             return f ;
         }
 

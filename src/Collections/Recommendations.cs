@@ -25,7 +25,7 @@ namespace Galmedor.HeartScore.Framework.Collections
                     {
                         case "Label":
                             string Name = xr.GetAttribute("name");
-                            string Value = xr.ReadElementString();
+                            string Value = xr.ReadString();
                             this.Add(Name, Value.Replace("≥", "&#8805;"));
                             break;
                     }
@@ -49,9 +49,9 @@ namespace Galmedor.HeartScore.Framework.Collections
 
                 ReadRecommendations(xr);
             }
-            catch (Exception se)
+            catch (Exception)
             {
-                string s = se.Message; ;
+                throw;
             }
             finally
             {

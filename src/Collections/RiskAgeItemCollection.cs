@@ -16,7 +16,7 @@ namespace Galmedor.HeartScore.Framework.Collections {
 		public RiskAgeItem GetValuesForAge( RiskAgeKey rKey, int sbp ) {
 			RiskAgeItem itm = new RiskAgeItem();
 			foreach(RiskAgeItem rai in this.items.Values) {
-				if(rai.sbp == sbp) {
+				if(rai.sbp == sbp && rai.age == rKey.age && rai.sex == rKey.sex && rai.smoker == rKey.smoker) {
 					itm = rai;
 				}
 			}

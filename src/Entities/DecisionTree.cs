@@ -34,9 +34,9 @@ namespace Galmedor.HeartScore.Framework.Entities
                     }
                 }
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
-                string message = ex.Message;
+                throw;
             }
         }
 
@@ -51,10 +51,9 @@ namespace Galmedor.HeartScore.Framework.Entities
                 this.ReadDecisionTree(reader);
 
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
-                string message = ex.Message;
-
+                throw;
             }
             finally
             {

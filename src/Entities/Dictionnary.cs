@@ -26,9 +26,9 @@ namespace Galmedor.HeartScore.Framework.Entities
                 xr.XmlResolver = null;
                 this.ReadDictionnary(xr);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string error = ex.Message;
+                throw;
             }
             finally
             {
@@ -55,9 +55,9 @@ namespace Galmedor.HeartScore.Framework.Entities
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string error = ex.Message;
+                throw;
             }
         }
 

@@ -372,9 +372,9 @@ namespace Galmedor.HeartScore.Framework.Entities
 
                 ReadRiskChart(xr);                
             }
-            catch (Exception se)
+            catch (Exception)
             {
-                string s = se.Message; ;
+                throw;
             }
             finally
             {
@@ -454,9 +454,9 @@ namespace Galmedor.HeartScore.Framework.Entities
                     }
                 }
             }
-            catch (Exception err)
+            catch (Exception)
             {
-                string s = err.Message;
+                throw;
             }
         }
         /// <summary>

@@ -29,7 +29,7 @@ namespace Galmedor.HeartScore.Framework.Entities
             Step step = new Step ();
             try
             {
-                while (xr.Read() && (xr.NodeType == XmlNodeType.Element || xr.NodeType == XmlNodeType.Whitespace))
+                while (xr.Read() && !(xr.NodeType == XmlNodeType.EndElement && xr.LocalName == "threshold"))
                 {
                     switch (xr.LocalName)
                     {
@@ -51,7 +51,7 @@ namespace Galmedor.HeartScore.Framework.Entities
                         case "text":
                             step.text = xr.ReadElementString();
                             steps.Add(step);
-                            xr.ReadEndElement();
+                            xr.MoveToContent();
                             break;
                         case "threshold":
                             int i = steps.Add(step);
@@ -65,6 +65,7 @@ namespace Galmedor.HeartScore.Framework.Entities
             }
             catch (Exception)
             {
+                throw;
             }
         }
     }

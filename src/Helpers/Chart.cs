@@ -125,7 +125,7 @@ namespace Galmedor.HeartScore.Framework.Helpers
             }
 
             double smokTest = 0;
-            if (examSmoker == 1 || goalSmoker == 1)
+            if (examSmoker == 1)
             {
                 smokTest = examSmoker;
                 smokTest = smokTest * currentVersion.CurrentRiskChart.Betas.ChdSmoker;
@@ -141,7 +141,10 @@ namespace Galmedor.HeartScore.Framework.Helpers
 
             // Die Werte besorgen
             if (test1 == 0)
+            {
+                chart1.Dispose();
                 return null;
+            }
 
             chart1.OpenData(COD.Values, 1, index);
 
@@ -303,7 +306,7 @@ namespace Galmedor.HeartScore.Framework.Helpers
 
             int numSeries = 2;
             if (yColumnName == "examBMI")
-                numSeries = 3;
+                numSeries = 4;
             
             switch (yColumnName)
             {
@@ -433,14 +436,14 @@ namespace Galmedor.HeartScore.Framework.Helpers
 
                     if (yColumnName == "examBMI")
                     {
-                        chart1.Value[2, i] = 20;
-                        chart1.Value[1, i] = 25;
-                        if (chart1.Series.Count > 2)
+                        chart1.Value[3, i] = 20;
+                        chart1.Value[2, i] = 25;
+                        if (chart1.Series.Count > 3)
                         {
-                            chart1.Series[1].Gallery = Gallery.Area;
                             chart1.Series[2].Gallery = Gallery.Area;
-                            chart1.Series[2].Color = Color.White;
-                            chart1.Series[1].Color = Color.Orange;
+                            chart1.Series[3].Gallery = Gallery.Area;
+                            chart1.Series[3].Color = Color.White;
+                            chart1.Series[2].Color = Color.Orange;
                         }
                     }
 
@@ -462,23 +465,23 @@ namespace Galmedor.HeartScore.Framework.Helpers
         {
             try
             {
-                Bitmap bitMap = new Bitmap(chart1.Width, chart1.Height);
+                using (Bitmap bitMap = new Bitmap(chart1.Width, chart1.Height))
+                using (Graphics g = Graphics.FromImage(bitMap))
+                {
+                    // 4 = Display. It indicates that it is sent to the output screen for the user to see.
+                    chart1.Paint(g, new Rectangle(0, 0, bitMap.Width, bitMap.Height), SoftwareFX.ChartFX.Lite.Base.PaintFlags.Display);
 
-                Graphics g = Graphics.FromImage(bitMap);
+                    // Encoder-Eigenschaften (Qualität) verwenden
+                    System.Drawing.Imaging.Encoder ienc = System.Drawing.Imaging.Encoder.Quality;
 
-                // 4 = Display. It indicates that it is sent to the output screen for the user to see.
-                chart1.Paint(g, new Rectangle(0, 0, bitMap.Width, bitMap.Height), SoftwareFX.ChartFX.Lite.Base.PaintFlags.Display);
+                    EncoderParameters ep = new EncoderParameters(1);
 
-                // Encoder-Eigenschaften (Qualität) verwenden
-                System.Drawing.Imaging.Encoder ienc = System.Drawing.Imaging.Encoder.Quality;
+                    EncoderParameter qualitaetsstufe = new EncoderParameter(ienc, 90L);
 
-                EncoderParameters ep = new EncoderParameters(1);
+                    ep.Param[0] = qualitaetsstufe;
 
-                EncoderParameter qualitaetsstufe = new EncoderParameter(ienc, 90L);
-
-                ep.Param[0] = qualitaetsstufe;
-
-                bitMap.Save(imageFile, GetEncoderInfo("image/jpeg"), ep);
+                    bitMap.Save(imageFile, GetEncoderInfo("image/jpeg"), ep);
+                }
 
                 return true;
             }

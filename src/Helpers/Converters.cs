@@ -5,8 +5,8 @@ namespace Galmedor.HeartScore.Framework.Helpers {
 			return (int)( ( ( mmol * 2 ) - 6 ) * 20 + 105 );
 		}
 
-		public static int ToMMOL( double mg ) {
-			return (int)( ( ( mg - 105 ) / 20 + 6 ) / 2 );
+		public static double ToMMOL( double mg ) {
+			return ( ( mg - 105 ) / 20 + 6 ) / 2;
 		}
 
 		public static string CholesterolValueString( double Value,  string Unit, bool both ) {

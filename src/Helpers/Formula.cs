@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -378,7 +379,7 @@ namespace Galmedor.HeartScore.Framework.Helpers
         {
             riskChart.Baselines.GetBaseLine(examSex.ToLower(), examAge);
 
-            double examBMI = ExamBMI;
+            double examBMI = examWeight / Math.Pow(examHeight / 100, 2);
 
             double fCoronaryRisk = getBMIAgeCoeff(riskChart, examSex, true) * examAge + //Age Chd coeff
                 getBMIGenderSpecSmokingCoeff(riskChart, examSex, examSmoker, true) + //smooking coeff
@@ -487,15 +488,15 @@ namespace Galmedor.HeartScore.Framework.Helpers
                     result = temp.chol8;
 
             }
-            else if (cholesterol < Convert.ToDouble("4.5"))
+            else if (cholesterol < Convert.ToDouble("4.5", CultureInfo.InvariantCulture))
                 result = temp.chol4;
-            else if (cholesterol < Convert.ToDouble("5.5"))
+            else if (cholesterol < Convert.ToDouble("5.5", CultureInfo.InvariantCulture))
                 result = temp.chol5;
-            else if (cholesterol < Convert.ToDouble("6.5"))
+            else if (cholesterol < Convert.ToDouble("6.5", CultureInfo.InvariantCulture))
                 result = temp.chol6;
-            else if (cholesterol < Convert.ToDouble("7.5"))
+            else if (cholesterol < Convert.ToDouble("7.5", CultureInfo.InvariantCulture))
                 result = temp.chol7;
-            else if (cholesterol >= Convert.ToDouble("7.5"))
+            else if (cholesterol >= Convert.ToDouble("7.5", CultureInfo.InvariantCulture))
                 result = temp.chol8;
             //apliquer les ages p
             if (ages <= 42) result = result + ages - 40;
@@ -773,7 +774,7 @@ namespace Galmedor.HeartScore.Framework.Helpers
                             result = riskChart.HDLBetasCoeff.FemaleNonCHDchol6;
                             break;
                         case "sbp120":
-                            result = riskChart.HDLBetasCoeff.FemaleCHDsbp120;
+                            result = riskChart.HDLBetasCoeff.FemaleNonCHDsbp120;
                             break;
                         case "currsmoking":
                             result = riskChart.HDLBetasCoeff.FemaleNonCHDcurrsmoking;

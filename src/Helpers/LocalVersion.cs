@@ -396,6 +396,7 @@ namespace Galmedor.HeartScore.Framework.Helpers
                 Step s = (Step)itm;
 
                 double compareToValue = 0 ;
+                double comparedValue = value;
 
                 if (s.value.CompareTo("%GOAL%") == 0)
                 {
@@ -404,18 +405,18 @@ namespace Galmedor.HeartScore.Framework.Helpers
                 }
                 else
                 {
-                    compareToValue = Double.Parse(s.value);
+                    compareToValue = Double.Parse(s.value, CultureInfo.InvariantCulture);
                 }
                 if((s.compareTo!=null) && (String.Compare(s.compareTo, "Risk", true)==0))
                 {
                     // La comparaison se fait dorénavant pas rapport à une valeur de risque
-                    value = risk;
+                    comparedValue = risk;
                 }
 
                 switch (s.mode)
                 {
                     case "greaterThan":
-                        if (value > compareToValue)
+                        if (comparedValue > compareToValue)
                         {
                             resa = resa + s.text + ";";
                             if (s.next.topic != null)
@@ -424,7 +425,7 @@ namespace Galmedor.HeartScore.Framework.Helpers
                         }
                         break;
                     case "lessThan":
-                        if (value < compareToValue)
+                        if (comparedValue < compareToValue)
                         {
                             resa = resa + s.text + ";";
                             if (s.next.topic != null)
@@ -432,7 +433,7 @@ namespace Galmedor.HeartScore.Framework.Helpers
                         }
                         break;
                     case "greaterThanAndEquals":
-                        if (value >= compareToValue)
+                        if (comparedValue >= compareToValue)
                         {
                             resa = resa + s.text + ";";
                             if (s.next.topic != null)
@@ -440,7 +441,7 @@ namespace Galmedor.HeartScore.Framework.Helpers
                         }
                         break;
                     case "lessThanAndEquals":
-                        if (value <= compareToValue)
+                        if (comparedValue <= compareToValue)
                         {
                             resa = resa + s.text + ";";
                             if (s.next.topic != null)
@@ -448,7 +449,7 @@ namespace Galmedor.HeartScore.Framework.Helpers
                         }
                         break;
                      case "equals":
-                        if (value == compareToValue)
+                        if (comparedValue == compareToValue)
                         {
                             resa = resa + s.text + ";";
                             if (s.next.topic != null)

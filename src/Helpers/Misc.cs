@@ -43,6 +43,7 @@ namespace Galmedor.HeartScore.Framework.Helpers {
 		/// <returns>an int value denoting the age in years</returns>
 		public static int YearsOld( DateTime birthDate, DateTime examDate ) {
 			int months = ( 12 * ( examDate.Year - birthDate.Year ) ) + ( examDate.Month - birthDate.Month );
+			if( examDate.Day < birthDate.Day ) months--;
 			int age = months / 12;
 			return age;
 		}

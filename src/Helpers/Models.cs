@@ -25,6 +25,7 @@ namespace Galmedor.HeartScore.Framework.Helpers
         #region Attributs
 
         private static Models singleModel;
+        private static String singleModelMode;
 
         #endregion Attributs
 
@@ -48,10 +49,11 @@ namespace Galmedor.HeartScore.Framework.Helpers
         /// <returns></returns>
         public static Models getModels(String mode)
         {
-            if (singleModel == null)
+            if (singleModel == null || singleModelMode != mode)
             {
                 singleModel = new Models();
                 singleModel.Load(mode);
+                singleModelMode = mode;
             }
             return singleModel;
         }

@@ -53,20 +53,25 @@ namespace Galmedor.HeartScore.Framework.Tests
             Assert.Equal("(2) Total cholesterol (25%)", chart.ChartLabels[1]);
         }
 
-        [Fact]
-        public void DrawProgressChartImage_DrawsTheRiskOfEachExamination()
+        [Theory]
+        [InlineData("risk")]
+        [InlineData("examBMI")]
+        public void DrawProgressChartImage_DrawsTheGoalAndEachExamination(string column)
         {
             Session session = Examination.Create("europehigh", "Male", 60, 160, 7, 1);
             DataTable table = new DataTable();
             table.Columns.Add("examDate", typeof(DateTime));
             table.Columns.Add("risk", typeof(double));
             table.Columns.Add("goalRisk", typeof(double));
-            table.Rows.Add(new DateTime(2025, 6, 1), 20.0, 5.0);
-            table.Rows.Add(new DateTime(2026, 6, 1), 12.0, 5.0);
-            string file = session.getProgressChartFile("risk");
+            table.Columns.Add("ExamHeight", typeof(int));
+            table.Columns.Add("ExamWeight", typeof(int));
+            table.Columns.Add("examBMI", typeof(double));
+            table.Rows.Add(new DateTime(2025, 6, 1), 20.0, 5.0, 170, 95, 32.9);
+            table.Rows.Add(new DateTime(2026, 6, 1), 12.0, 5.0, 170, 90, 31.1);
+            string file = session.getProgressChartFile(column);
             Chart chart = new Chart();
 
-            Assert.Equal(file, chart.DrawProgressChartImage(file, table, session.formula, session.currentVersion, "risk", "Risk"));
+            Assert.Equal(file, chart.DrawProgressChartImage(file, table, session.formula, session.currentVersion, column, column));
 
             int orange = 0, green = 0;
             using (Bitmap image = new Bitmap(file))

@@ -11,9 +11,12 @@ namespace Galmedor.HeartScore.Framework.Tests
         {
             Session high = Examination.Create("europehigh", "Male", 60, 160, 7, 1);
             Session low = Examination.Create("europehigh", "Female", 45, 140, 5, 0);
+            Session mgdl = Examination.Create("europehigh", "Female", 45, 140, 5, 0);
+            mgdl.formula.CholesterolUnitDisplay = "mg/dl";
 
             new Engine(high).LoadAdvice();
             new Engine(low).LoadAdvice();
+            new Engine(mgdl).LoadAdvice();
 
             Assert.Contains("7 mmol/L is above the goal of 5 mmol/L", (string)high.advice["ICholesterol"]);
             Assert.Contains("160 mmHg is above the goal of 140 mmHg", (string)high.advice["ISBP"]);
@@ -21,6 +24,7 @@ namespace Galmedor.HeartScore.Framework.Tests
             Assert.Contains("140 mmHg is at or below the goal", (string)low.advice["ISBP"]);
             Assert.Contains("5% or more", (string)high.advice["GCholesterol"]);
             Assert.Contains("below 5%", (string)low.advice["GCholesterol"]);
+            Assert.Contains("Patient value: 185 mg/dl, goal: 185 mg/dl.", (string)mgdl.advice["GCholesterol"]);
             Assert.Contains("LabelBloodPressureAboveGuideLinePic1.jpg", (string)high.advice["GSBP"]);
             Assert.DoesNotContain("%", ((string)high.advice["GSBP"]).Replace("5%", ""));
         }

@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Threading;
 using Galmedor.HeartScore.Framework.Classes;
 using Galmedor.HeartScore.Framework.Entities;
 using Galmedor.HeartScore.Framework.Helpers;
@@ -31,6 +33,21 @@ namespace Galmedor.HeartScore.Framework.Tests
             session.FilesTempPath = System.IO.Path.GetTempPath();
             formula.ComputeRisks(session.currentVersion.CurrentRiskChart, true, session.currentVersion.CurrentNumberFormat);
             return session;
+        }
+
+        /// <summary>Runs the action under the culture named, as a program running on such a machine would.</summary>
+        public static void InCulture(string culture, Action action)
+        {
+            CultureInfo before = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = before;
+            }
         }
     }
 }

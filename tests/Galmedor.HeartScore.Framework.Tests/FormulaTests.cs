@@ -1,4 +1,7 @@
+using System;
 using Galmedor.HeartScore.Framework.Classes;
+using Galmedor.HeartScore.Framework.Collections;
+using Galmedor.HeartScore.Framework.Entities;
 using Galmedor.HeartScore.Framework.Helpers;
 using Xunit;
 
@@ -17,6 +20,79 @@ namespace Galmedor.HeartScore.Framework.Tests
             Assert.Equal(goalRisk, formula.GoalRisk);
             Assert.Equal(7, formula.RelativeRisk);
             Assert.Equal(riskAge, formula.ExamRiskAge);
+        }
+
+        [Fact]
+        public void ComputeRisks_WithoutNumberFormat_ReadsTheCholesterolBandsInAnyCulture()
+        {
+            Formula formula = Examination.Create("europehigh", "Male", 60, 160, 5, 1).formula;
+            double riskAge = formula.ExamRiskAge;
+            RiskChart chart = LocalVersion.Load("europehigh").CurrentRiskChart;
+
+            Examination.InCulture("de-DE", () => formula.ComputeRisks(chart, true, null));
+
+            Assert.Equal(riskAge, formula.ExamRiskAge);
+        }
+
+        [Fact]
+        public void RiskAgeItems_AreFoundByTheirAgeAndPressure()
+        {
+            RiskAgeItemCollection items = new RiskAgeItemCollection();
+            for (int age = 40; age <= 65; age += 5)
+            {
+                items.Add(new RiskAgeItem("Male", "No", 120, age, 0, 0, 0, 0, age), new RiskAgeKey("Male", "No", age));
+            }
+
+            for (int age = 40; age <= 65; age += 5)
+            {
+                Assert.Equal(age, items.GetValuesForAge(new RiskAgeKey("Male", "No", age), 120).chol4);
+            }
+        }
+
+        [Fact]
+        public void ComputeRisks_HDL_TakesTheNonCoronaryCoefficientsOfWomen()
+        {
+            RiskChart chart = Chart("<HDLSurvival><hdlSurvival sex=\"Female\"><item age=\"50\" CHDsurv0=\"1\" NonCHDsurv0=\"1\" CHDsurv10=\"0.99\" NonCHDsurv10=\"0.98\" /></hdlSurvival></HDLSurvival>"
+                + "<HDLBetaCoeff><item name=\"FemaleCHD\" sbp120=\"0.02\" /><item name=\"FemaleNonCHD\" sbp120=\"0.01\" /></HDLBetaCoeff>");
+            Formula formula = Patient("Female");
+            formula.ExamSbp = 160;
+            formula.ExamCholesterol = 6;
+            formula.ExamCholHDL = 1;
+
+            Assert.Equal(Formula.EnumFormula.HDL, formula.ComputeRisks(chart, true, null));
+            // 1 - 0.99^exp(0.02 * 40) * 0.98^exp(0.01 * 40)
+            Assert.Equal(5, formula.ExamRisk);
+        }
+
+        [Fact]
+        public void ComputeRisks_BMI_TakesTheGoalHeightAndWeight()
+        {
+            RiskChart chart = Chart("<BMIBaseLineSurvival><item name=\"Male\" CHD=\"0.99\" nonCHD=\"0.98\" /></BMIBaseLineSurvival>"
+                + "<BMIBetasCoeff><item name=\"Obese1Male\" under575CHD=\"0.5\" under575NonCHD=\"0.5\" /></BMIBetasCoeff>");
+            Formula formula = Patient("Male");
+            formula.ExamHeight = 170;
+            formula.ExamWeight = 100;
+
+            Assert.Equal(Formula.EnumFormula.BMI, formula.ComputeRisks(chart, false, null));
+            // BMI 34.6: 1 - 0.99^exp(0.5) * 0.98^exp(0.5); goal of 160 cm and 59 kg, BMI 23: 1 - 0.99 * 0.98
+            Assert.Equal(5, formula.ExamRisk);
+            Assert.Equal(3, formula.GoalRisk);
+        }
+
+        private static RiskChart Chart(string items)
+        {
+            RiskChart chart = new RiskChart();
+            chart.Load("<RiskChart name=\"Test\"><formula name=\"standard\" />" + items + "</RiskChart>");
+            return chart;
+        }
+
+        private static Formula Patient(string sex)
+        {
+            Formula formula = new Formula();
+            formula.PatientSex = sex;
+            formula.ExaminationDate = new DateTime(2026, 6, 15);
+            formula.PatientDOB = new DateTime(1976, 1, 1);
+            return formula;
         }
 
         [Fact]

@@ -16,6 +16,7 @@ namespace Galmedor.HeartScore.Framework.Tests
         {
             Assert.Equal(185, Converters.ToMGDL(5));
             Assert.Equal(5, Converters.ToMMOL(185));
+            Assert.Equal(5.4, Converters.ToMMOL(201), 2);
             Assert.Equal("6.5 mmol/L", Converters.CholesterolValueString(6.5, "mmol/L", false));
             Assert.Equal("245 mg/dl (&asymp;6.5 mmol/L)", Converters.CholesterolValueString(6.5, "MG/DL", true));
             Assert.Equal("6.5 mmol/L (&asymp;245 mg/dl)", Converters.CholesterolValueString(6.5, "mmol/L", true));
@@ -45,7 +46,8 @@ namespace Galmedor.HeartScore.Framework.Tests
             Assert.Equal("LowRiskLabel", Misc.GetRiskLabel(4.9));
             Assert.Equal("highRiskLabel", Misc.GetRiskLabel(5));
             Assert.Equal(59, Misc.YearsOld(new DateTime(1966, 7, 1), new DateTime(2026, 6, 30)));
-            Assert.Equal(60, Misc.YearsOld(new DateTime(1966, 6, 30), new DateTime(2026, 6, 1)));
+            Assert.Equal(59, Misc.YearsOld(new DateTime(1966, 6, 30), new DateTime(2026, 6, 1)));
+            Assert.Equal(60, Misc.YearsOld(new DateTime(1966, 6, 1), new DateTime(2026, 6, 1)));
         }
 
         [Fact]

@@ -34,6 +34,17 @@ namespace Galmedor.HeartScore.Framework.Tests
             session.TestMode = true;
             Assert.Equal("Total cholesterol*", session.Translate("cholesterolLabel"));
             Assert.Equal("*", session.Translate("noSuchLabel"));
+
+            LocalVersion loaded = Session.defaultVersion;
+            Session.defaultVersion = null;
+            try
+            {
+                Assert.Equal("*", session.Translate("noSuchLabel"));
+            }
+            finally
+            {
+                Session.defaultVersion = loaded;
+            }
         }
     }
 }

@@ -34,5 +34,21 @@ namespace Galmedor.HeartScore.Framework.Tests
             Assert.Equal("mmol/L", read.CholesterolUnitDisplay);
             Assert.Equal("Walk daily", read.DoctorsComments);
         }
+
+        [Fact]
+        public void ReadXml_TakesEitherDecimalSeparator_AndReportsABadValue()
+        {
+            Session session = Examination.Create("france", "Female", 55, 150, 5.5, 1);
+            string file = Path.Combine(Path.GetTempPath(), "hs_test_exam_fr.xml");
+            Xml xml = new Xml(session);
+            Formula read = null;
+
+            Examination.InCulture("fr-FR", () => xml.XmlToFile(file));
+            Examination.InCulture("en-US", () => read = xml.ReadXml(file));
+
+            Assert.Equal(5.5, read.ExamCholesterol);
+            File.WriteAllText(file, "<HeartScore><Examination><ExamSBP>high</ExamSBP></Examination></HeartScore>");
+            Assert.Throws<FormatException>(() => xml.ReadXml(file));
+        }
     }
 }
