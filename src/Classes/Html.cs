@@ -364,7 +364,7 @@ namespace Galmedor.HeartScore.Framework.Classes {
 
 				if (session.formula.ExamRisk > session.formula.GoalRisk) {
 					if (session.formula.ExamSmoker != 0 || session.formula.ExamCholesterol >= 5 || session.formula.ExamSbp >= 140) {
-						if (int.Parse(Math.Round(session.formula.ExamRiskAge, 0).ToString()) >= session.formula.PatientAge) {
+						if ((int)Math.Round(session.formula.ExamRiskAge, 0) >= session.formula.PatientAge) {
 							html.Append("<p>");
 							html.Append(riskAge);
 							html.Append("</p>");

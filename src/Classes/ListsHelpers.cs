@@ -11,12 +11,11 @@ namespace Galmedor.HeartScore.Framework.Classes
 		public static StringCollection CsvValues(string listValues)
 		{
 			StringCollection stringsCollection=new StringCollection();
-			String csv=listValues;
-			String[] items=csv.Split(',');
+			String[] items=listValues.Split(',');
 			
 			for (int i=0;i<=items.Length -1;i++)
 			{				
-				stringsCollection.Add(items[i].ToString());
+				stringsCollection.Add(items[i]);
 			}	
 
 			return stringsCollection;
@@ -29,8 +28,7 @@ namespace Galmedor.HeartScore.Framework.Classes
 		public static NameValueCollection CsvValuePairs(string listValues, char Separator)
 		{
             NameValueCollection pairValues = new NameValueCollection();
-			String csv=listValues;
-			String[] items=csv.Split(Separator);
+			String[] items=listValues.Split(Separator);
 			
 			for (int i = 0; i < items.Length - 1; i += 2)
 			{

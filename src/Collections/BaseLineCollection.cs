@@ -69,7 +69,7 @@ namespace Galmedor.HeartScore.Framework.Collections
         /// <param name="xr">XmlReader</param>
         public void ReadBaseLines(XmlReader xr)
         {
-            while (xr.Read() && (xr.NodeType == XmlNodeType.Element | xr.NodeType == XmlNodeType.Whitespace))
+            while (xr.Read() && (xr.NodeType == XmlNodeType.Element || xr.NodeType == XmlNodeType.Whitespace))
             {
                 switch (xr.LocalName)
                 {

@@ -42,7 +42,7 @@ namespace Galmedor.HeartScore.Framework.Collections
                     case "Age":
                         RiskAge raItem = new RiskAge("");
                         raItem.ReadAgeFromXml(xr, sex, smoker);
-                        RiskAgeKey key = new RiskAgeKey(sex, smoker, Convert.ToInt32(raItem.age.ToLower()));
+                        RiskAgeKey key = new RiskAgeKey(sex, smoker, Convert.ToInt32(raItem.age));
 
                         Add(key, raItem);
                         break;

@@ -42,9 +42,7 @@ namespace Galmedor.HeartScore.Framework.Entities
 			
             while (xr.Read () && (xr.NodeType == XmlNodeType.Element || xr.NodeType == XmlNodeType.Whitespace))
             {
-                string xmlElementHS2007Name;
-
-                switch (xmlElementHS2007Name = xr.LocalName)
+                switch (xr.LocalName)
                 {
 
                   case "item":

@@ -157,7 +157,7 @@ namespace Galmedor.HeartScore.Framework.Entities
             validFormat.NumberDecimalSeparator = ".";
             validFormat.NumberGroupSeparator = "";
 
-            while (xr.Read() && (xr.NodeType == XmlNodeType.Element | xr.NodeType == XmlNodeType.Whitespace))
+            while (xr.Read() && (xr.NodeType == XmlNodeType.Element || xr.NodeType == XmlNodeType.Whitespace))
             {
                 switch (xr.LocalName)
                 {
@@ -183,41 +183,33 @@ namespace Galmedor.HeartScore.Framework.Entities
                         if (xr.MoveToAttribute("currsmoking"))
                             acurrsmoking = Double.Parse(xr.Value, validFormat);
 
-                        switch (String.Compare(name, "FemaleCHD", true))
+                        if (String.Compare(name, "FemaleCHD", true) == 0)
                         {
-                            case 0:     // FemaleCHD
-                                femaleCHDhdl1 = ahdl1;
-                                femaleCHDchol6 = achol6;
-                                femaleCHDsbp120 = asbp120;
-                                femaleCHDcurrsmoking = acurrsmoking;
-                                break;
+                            femaleCHDhdl1 = ahdl1;
+                            femaleCHDchol6 = achol6;
+                            femaleCHDsbp120 = asbp120;
+                            femaleCHDcurrsmoking = acurrsmoking;
                         }
-                        switch (String.Compare(name, "FemaleNonCHD", true))
+                        else if (String.Compare(name, "FemaleNonCHD", true) == 0)
                         {
-                            case 0:     // FemaleNonCHD
-                                femaleNonCHDhdl1 = ahdl1;
-                                femaleNonCHDchol6 = achol6;
-                                femaleNonCHDsbp120 = asbp120;
-                                femaleNonCHDcurrsmoking = acurrsmoking;
-                                break;
+                            femaleNonCHDhdl1 = ahdl1;
+                            femaleNonCHDchol6 = achol6;
+                            femaleNonCHDsbp120 = asbp120;
+                            femaleNonCHDcurrsmoking = acurrsmoking;
                         }
-                        switch (String.Compare(name, "MaleCHD", true))
+                        else if (String.Compare(name, "MaleCHD", true) == 0)
                         {
-                            case 0:     // MaleCHD
-                                maleCHDhdl1 = ahdl1;
-                                maleCHDchol6 = achol6;
-                                maleCHDsbp120 = asbp120;
-                                maleCHDcurrsmoking = acurrsmoking;
-                                break;
+                            maleCHDhdl1 = ahdl1;
+                            maleCHDchol6 = achol6;
+                            maleCHDsbp120 = asbp120;
+                            maleCHDcurrsmoking = acurrsmoking;
                         }
-                        switch (String.Compare(name, "MaleNonCHD", true))
+                        else if (String.Compare(name, "MaleNonCHD", true) == 0)
                         {
-                            case 0:     // MaleNonCHD
-                                maleNonCHDhdl1 = ahdl1;
-                                maleNonCHDchol6 = achol6;
-                                maleNonCHDsbp120 = asbp120;
-                                maleNonCHDcurrsmoking = acurrsmoking;
-                                break;
+                            maleNonCHDhdl1 = ahdl1;
+                            maleNonCHDchol6 = achol6;
+                            maleNonCHDsbp120 = asbp120;
+                            maleNonCHDcurrsmoking = acurrsmoking;
                         }
                         break;
                 }

@@ -242,7 +242,7 @@ namespace Galmedor.HeartScore.Framework.Entities
             }
             if (rC.Equals("Bosnia"))
             {
-                return "bosnia-bosnian"; ;
+                return "bosnia-bosnian";
             }
             switch (rC)
             {
@@ -281,7 +281,7 @@ namespace Galmedor.HeartScore.Framework.Entities
             }
             if (rC.Equals("Bosnia"))
             {
-                return "bosnia-bosnian"; ;
+                return "bosnia-bosnian";
             }
             switch (rC)
             {

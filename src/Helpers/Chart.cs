@@ -84,9 +84,6 @@ namespace Galmedor.HeartScore.Framework.Helpers
             double examSbp = formula.ExamSbp;
             double examCholesterol = formula.ExamCholesterol;
             double examSmoker = formula.ExamSmoker;
-            double goalSbp = formula.GoalSbp;
-            double goalCholesterol = formula.GoalCholesterol;
-            double goalSmoker = formula.GoalSmoker;
 
             chart1.Title[0].Text = currentVersion.Translate("distribution");
             chart1.Gallery = Gallery.Pie;
@@ -225,7 +222,7 @@ namespace Galmedor.HeartScore.Framework.Helpers
             chart1.CloseData(COD.Values);
 
             chart1.AxisY.Min = 0;
-            chart1.AxisY.Max = (int)((mini / 5 + 1) * 5); //Wert = Aktiv! Ziel
+            chart1.AxisY.Max = (mini / 5 + 1) * 5; //Wert = Aktiv! Ziel
             chart1.LegendBox = false;
 
             chart1.Legend[0] = FormatLedgendLabel("1");
@@ -291,9 +288,6 @@ namespace Galmedor.HeartScore.Framework.Helpers
             chart1.AxisY.Gridlines = true;
             chart1.LineWidth = 3;
             chart1.InsideColor = Color.WhiteSmoke;
-
-            if (title != null)
-                chart1.Title[0].Text = title;
 
             chart1.AxisX.Title.Text = currentVersion.Translate("dateExamen");
 
@@ -452,7 +446,7 @@ namespace Galmedor.HeartScore.Framework.Helpers
                 }
             }
 
-            chart1.CloseData(unchecked((COD)(-1)));
+            chart1.CloseData((COD)(-1));
 
             chart1.RecalcScale();
 

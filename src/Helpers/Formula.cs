@@ -281,7 +281,7 @@ namespace Galmedor.HeartScore.Framework.Helpers
                     else if (examHeight != 0 && examWeight != 0)
                     {
                         examRisk = computeStandartBMIRisk(patientSex, formulaAge, examSmoker, examHeight, examWeight, riskChart);
-                        goalRisk = computeStandartBMIRisk(patientSex, formulaAge, 0, Convert.ToDouble("160"), Convert.ToDouble("59"), riskChart);
+                        goalRisk = computeStandartBMIRisk(patientSex, formulaAge, 0, 160, 59, riskChart);
                         result = EnumFormula.BMI;
                     }
                     break;
@@ -297,7 +297,7 @@ namespace Galmedor.HeartScore.Framework.Helpers
             relativeRisk = GetRelativeRisk(
                 formulaExamSbp,
                 formulaExamCholesterol,
-                (ExamSmoker == 1) ? true : false);
+                ExamSmoker == 1);
 
             return result;
         }

@@ -147,10 +147,7 @@ namespace Galmedor.HeartScore.Framework.Helpers
             {
                 System.Globalization.NumberFormatInfo nfi = new
                 System.Globalization.NumberFormatInfo();
-                
-                string nSep =".";
-                if (nSep.Length == 0) { nSep = "."; }
-                nfi.NumberDecimalSeparator = nSep;
+                nfi.NumberDecimalSeparator = ".";
                 nfi.NumberGroupSeparator = "";
                 return nfi;
             }

@@ -50,7 +50,7 @@ namespace Galmedor.HeartScore.Framework.Helpers {
 
 		public static string GetAppSetting( string key ) {
 			string ret;
-			if( ( ret = ( string )ConfigurationManager.AppSettings[ key ] ) == null ) {
+			if( ( ret = ConfigurationManager.AppSettings[ key ] ) == null ) {
 				return string.Empty;
 			}
 			return ret;

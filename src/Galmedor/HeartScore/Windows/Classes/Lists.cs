@@ -14,7 +14,7 @@ namespace Galmedor.HeartScore.Windows.Classes
       string[] stringArray = text.Split(new Char[] { ',' });
       for (int i = 0; i <= stringArray.Length - 1; i++)
       {
-        ret.Add(stringArray[i].ToString());
+        ret.Add(stringArray[i]);
       }
       return ret;
     }
