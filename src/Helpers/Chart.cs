@@ -96,38 +96,38 @@ namespace Galmedor.HeartScore.Framework.Helpers
             chart1.LegendBox = true;
 
             chart1.OpenData(COD.Values, 1, 1);
-            double test1 = 0;
+            double total = 0;
 
             int index = 0;
-            double sbpTest = 0;
+            double sbpPart = 0;
             if (examSbp > currentVersion.CurrentRiskChart.Average.DisplaySbp)
             {
-                sbpTest = examSbp - currentVersion.CurrentRiskChart.Average.DisplaySbp;
-                sbpTest = sbpTest * currentVersion.CurrentRiskChart.Betas.ChdSbp;
+                sbpPart = examSbp - currentVersion.CurrentRiskChart.Average.DisplaySbp;
+                sbpPart = sbpPart * currentVersion.CurrentRiskChart.Betas.ChdSbp;
 
-                test1 += sbpTest;
+                total += sbpPart;
 
                 index++;
             }
 
-            double cholTest = 0;
+            double cholesterolPart = 0;
             if (examCholesterol > currentVersion.CurrentRiskChart.Average.DisplayCholesterol)
             {
-                cholTest = examCholesterol - currentVersion.CurrentRiskChart.Average.DisplayCholesterol;
-                cholTest = cholTest * currentVersion.CurrentRiskChart.Betas.ChdCholesterol;
+                cholesterolPart = examCholesterol - currentVersion.CurrentRiskChart.Average.DisplayCholesterol;
+                cholesterolPart = cholesterolPart * currentVersion.CurrentRiskChart.Betas.ChdCholesterol;
 
-                test1 += cholTest;
+                total += cholesterolPart;
 
                 index++;
             }
 
-            double smokTest = 0;
+            double smokerPart = 0;
             if (examSmoker == 1)
             {
-                smokTest = examSmoker;
-                smokTest = smokTest * currentVersion.CurrentRiskChart.Betas.ChdSmoker;
+                smokerPart = examSmoker;
+                smokerPart = smokerPart * currentVersion.CurrentRiskChart.Betas.ChdSmoker;
 
-                test1 += smokTest;
+                total += smokerPart;
 
                 index++;
             }
@@ -137,7 +137,7 @@ namespace Galmedor.HeartScore.Framework.Helpers
             chart1.Point[2].Color = Color.Red;
 
             // Die Werte besorgen
-            if (test1 == 0)
+            if (total == 0)
             {
                 chart1.Dispose();
                 return null;
@@ -146,32 +146,32 @@ namespace Galmedor.HeartScore.Framework.Helpers
             chart1.OpenData(COD.Values, 1, index);
 
             index = 0;
-            double No = 0;
-            if (sbpTest > 0)
+            double percent = 0;
+            if (sbpPart > 0)
             {
-                No = (float)((100 * sbpTest) / test1);
-                chart1.Value[0, index] = No;
-                chart1.SerLeg[index] = currentVersion.Translate("sbpLabel") + " (" + No.ToString("0") + "%)";
+                percent = (float)((100 * sbpPart) / total);
+                chart1.Value[0, index] = percent;
+                chart1.SerLeg[index] = currentVersion.Translate("sbpLabel") + " (" + percent.ToString("0") + "%)";
                 chart1.Legend[index] = FormatLedgendLabel((index + 1).ToString());
                 ChartLabels.Add(index, FormatLedgendLabel((index + 1).ToString()) + " " + chart1.SerLeg[index]);
                 index++;
             }
 
-            if (cholTest > 0)
+            if (cholesterolPart > 0)
             {
-                No = (float)((100 * cholTest) / test1);
-                chart1.Value[0, index] = No;
-                chart1.SerLeg[index] = currentVersion.Translate("cholesterolLabel") + " (" + No.ToString("0") + "%)";
+                percent = (float)((100 * cholesterolPart) / total);
+                chart1.Value[0, index] = percent;
+                chart1.SerLeg[index] = currentVersion.Translate("cholesterolLabel") + " (" + percent.ToString("0") + "%)";
                 chart1.Legend[index] = FormatLedgendLabel((index + 1).ToString());
                 ChartLabels.Add(index, FormatLedgendLabel((index + 1).ToString()) + " " + chart1.SerLeg[index]);
                 index++;
             }
 
-            if (smokTest > 0)
+            if (smokerPart > 0)
             {
-                No = (float)((100 * smokTest) / test1);
-                chart1.Value[0, index] = No;
-                chart1.SerLeg[index] = currentVersion.Translate("smokerLabel") + " (" + No.ToString("0") + "%)";
+                percent = (float)((100 * smokerPart) / total);
+                chart1.Value[0, index] = percent;
+                chart1.SerLeg[index] = currentVersion.Translate("smokerLabel") + " (" + percent.ToString("0") + "%)";
                 chart1.Legend[index] = FormatLedgendLabel((index + 1).ToString());
                 ChartLabels.Add(index, FormatLedgendLabel((index + 1).ToString()) + " " + chart1.SerLeg[index]);
                 index++;
@@ -212,7 +212,7 @@ namespace Galmedor.HeartScore.Framework.Helpers
             //1a. bestimmen wir den zweiten Balken mit dem Risiko 
             chart1.Series[1].Color = Misc.GetColorForRisk(formula.GoalRisk);
 
-            int mini = formula.GoalRisk > formula.ExamRisk ? (int)formula.GoalRisk : (int)formula.ExamRisk;
+            int maxRisk = formula.GoalRisk > formula.ExamRisk ? (int)formula.GoalRisk : (int)formula.ExamRisk;
 
             chart1.OpenData(COD.Values, 2, 2);
             chart1.Value[1, 1] = formula.GoalRisk;
@@ -222,7 +222,7 @@ namespace Galmedor.HeartScore.Framework.Helpers
             chart1.CloseData(COD.Values);
 
             chart1.AxisY.Min = 0;
-            chart1.AxisY.Max = (mini / 5 + 1) * 5; //Wert = Aktiv! Ziel
+            chart1.AxisY.Max = (maxRisk / 5 + 1) * 5; //Wert = Aktiv! Ziel
             chart1.LegendBox = false;
 
             chart1.Legend[0] = FormatLedgendLabel("1");
