@@ -301,9 +301,9 @@ namespace Galmedor.HeartScore.Framework.Classes {
 
 			StringBuilder alerts = new StringBuilder();
 
-			if (session.formula.PatientAge < 40) {
+			if (session.formula.PatientAge < Limits.MINAGE) {
 				alerts.Append("<p>");
-                alerts.AppendFormat(session.Translate("AgeBelowLimit"), 40);
+                alerts.AppendFormat(session.Translate("AgeBelowLimit"), Limits.MINAGE);
 				alerts.Append("</p>");
 				alerts.Append("<p>");
 				alerts.Append(session.Translate("relativeRiskExplanation"));
@@ -311,21 +311,21 @@ namespace Galmedor.HeartScore.Framework.Classes {
 
 			}
 
-			if (session.formula.PatientAge > 65) {
+			if (session.formula.PatientAge > Limits.MAXAGE) {
 				alerts.Append("<p>");
-				alerts.AppendFormat(session.Translate("AgeOverLimit"), 65);
+				alerts.AppendFormat(session.Translate("AgeOverLimit"), Limits.MAXAGE);
 				alerts.Append("</p>");
 			}
 
-			if( session.formula.ExamSbp > 180 ) {
+			if( session.formula.ExamSbp > Limits.SBPExamMax ) {
 				alerts.Append("<p>");
-				alerts.AppendFormat(session.Translate("SBPOverLimit"), 180);
+				alerts.AppendFormat(session.Translate("SBPOverLimit"), Limits.SBPExamMax);
 				alerts.Append("</p>");	
 			}
 
-			if( session.formula.ExamCholesterol > 8.0 ) {
+			if( session.formula.ExamCholesterol > Limits.ExamCholesterolMax ) {
 				alerts.Append("<p>");
-				alerts.AppendFormat( session.Translate("CholesterolOverLimit"), Converters.CholesterolValueString( 8.0, session.formula.CholesterolUnitDisplay, false ) );
+				alerts.AppendFormat( session.Translate("CholesterolOverLimit"), Converters.CholesterolValueString( Limits.ExamCholesterolMax, session.formula.CholesterolUnitDisplay, false ) );
 				alerts.Append("</p>");
 			}
 

@@ -108,22 +108,22 @@ namespace Galmedor.HeartScore.Framework.Classes
 
         public List<ListItem> SBPExam()
         {
-            return SBP(true, 100, 180, 2);
+            return SBP(true, Limits.SBPExamMin, Limits.SBPExamMax, Limits.SBPExamStep);
         }
 
         public List<ListItem> Height()
         {
-            return HeightWeight(true, true, 140, 190, 1);
+            return HeightWeight(true, true, Limits.HeightMin, Limits.HeightMax, Limits.HeightStep);
         }
 
         public List<ListItem> Weight()
         {
-            return HeightWeight(true, true, 40, 200, 1);
+            return HeightWeight(true, true, Limits.WeightMin, Limits.WeightMax, Limits.WeightStep);
         }
 
         public List<ListItem> SBPGoal()
         {
-            return SBP(false, 120, 140, 5);
+            return SBP(false, Limits.SBPGoalMin, Limits.SBPGoalMax, Limits.SBPGoalStep);
         }
 
 
@@ -165,12 +165,12 @@ namespace Galmedor.HeartScore.Framework.Classes
 
         public List<ListItem> CholesterolExam(string unit, bool isHDL)
         {
-            return (!isHDL) ? Cholesterol(unit, true, 3, 8, 0.1) : Cholesterol(unit, true, 0.7, 3, 0.1);
+            return (!isHDL) ? Cholesterol(unit, true, Limits.ExamCholesterolMin, Limits.ExamCholesterolMax, Limits.ExamCholesterolStep) : Cholesterol(unit, true, Limits.ExamCholesterolHDLMin, Limits.ExamCholesterolHDLMax, Limits.ExamCholesterolStep);
         }
 
         public List<ListItem> CholesterolGoal(string unit)
         {
-            return Cholesterol(unit, false, 3, 5, 0.5);
+            return Cholesterol(unit, false, Limits.GoalCholesterolMin, Limits.GoalCholesterolMax, Limits.GoalCholesterolStep);
         }
 
         List<ListItem> Cholesterol(string unit, bool greaterthan, double min, double max, double step)

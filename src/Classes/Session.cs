@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
-using System.Globalization;
 using System.Runtime.CompilerServices;
 using System.Web;
 using Galmedor.HeartScore.Framework.Helpers;
@@ -293,25 +292,11 @@ namespace Galmedor.HeartScore.Framework.Classes
             formula.GoalCholesterol = 5;
             if (sex.Equals("Male"))
             {
-                try
-                {
-                    formula.GoalHDL = Convert.ToDouble("1.0", CultureInfo.InvariantCulture);
-                }
-                catch
-                {
-                    formula.GoalHDL = Convert.ToDouble("1,0");
-                }
+                formula.GoalHDL = Limits.GoalHDLMan;
             }
             else
             {
-                try
-                {
-                    formula.GoalHDL = Convert.ToDouble("1.2", CultureInfo.InvariantCulture);
-                }
-                catch
-                {
-                    formula.GoalHDL = Convert.ToDouble("1,2");
-                }
+                formula.GoalHDL = Limits.GoalHDLWoman;
             }
             formula.GoalBMI = 22;
 

@@ -223,8 +223,8 @@ namespace Galmedor.HeartScore.Framework.Helpers
         public int FormulaAge()
         {
             int age = 0;
-            if (PatientAge > 65) age = 65;
-            else if (PatientAge < 40) age = 40;
+            if (PatientAge > Limits.MAXAGE) age = Limits.MAXAGE;
+            else if (PatientAge < Limits.MINAGE) age = Limits.MINAGE;
             else age = PatientAge;
             return age;
         }
@@ -232,8 +232,8 @@ namespace Galmedor.HeartScore.Framework.Helpers
         //returns a Formula SBP from a real patient SBP
         public int FormulaExamSBP()
         {
-            if (ExamSbp > 180) //Formula only for SBP<=180
-                return 180;
+            if (ExamSbp > Limits.SBPExamMax) //Formula only for SBP<=180
+                return Limits.SBPExamMax;
             else
                 return ExamSbp;
 
@@ -242,8 +242,8 @@ namespace Galmedor.HeartScore.Framework.Helpers
         //returns a Formula Cholesterol from a real patient cholesterol
         public double FormulaExamCholesterol()
         {
-            if (ExamCholesterol > 8) //Formula only for cholesterol <=8
-                return 8;
+            if (ExamCholesterol > Limits.ExamCholesterolMax) //Formula only for cholesterol <=8
+                return Limits.ExamCholesterolMax;
             else
                 return ExamCholesterol;
         }
@@ -265,7 +265,7 @@ namespace Galmedor.HeartScore.Framework.Helpers
                         ExamRiskAge = computeRiskAge(riskChart, patientSex, formulaAge, formulaExamSbp, formulaExamCholesterol, ExamSmoker, numInfo);
                         if (examCholHDL != 0 && examCholesterol != 0 && examSbp != 0)
                         {
-                            double hdl1 = patientSex.Equals("Male") ? 1.0 : 1.2;
+                            double hdl1 = patientSex.Equals("Male") ? Limits.GoalHDLMan : Limits.GoalHDLWoman;
                             examRisk = computeStandardHDLRisk(patientSex, formulaAge, formulaExamSbp, formulaExamCholesterol, examCholHDL, ExamSmoker, riskChart);
                             goalRisk = computeStandardHDLRisk(patientSex, formulaAge, GoalSbp, GoalCholesterol, hdl1, 0, riskChart);
                             result = EnumFormula.HDL;
