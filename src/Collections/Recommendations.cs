@@ -49,10 +49,6 @@ namespace Galmedor.HeartScore.Framework.Collections
 
                 ReadRecommendations(xr);
             }
-            catch (Exception)
-            {
-                throw;
-            }
             finally
             {
                 if (ms != null)

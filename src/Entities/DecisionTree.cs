@@ -17,26 +17,19 @@ namespace Galmedor.HeartScore.Framework.Entities
 
         public void ReadDecisionTree(XmlReader xr)
         {
-            try
+            while (xr.Read())
             {
-                while (xr.Read())
+                if (xr.NodeType == XmlNodeType.Element)
                 {
-                    if (xr.NodeType == XmlNodeType.Element)
+                    switch (xr.LocalName)
                     {
-                        switch (xr.LocalName)
-                        {
-                            case "threshold":
-                                Galmedor.HeartScore.Framework.Entities.Threshold t = new Threshold("");
-                                t.ReadFromXml(xr);
-                                this.thresholds.Add(t.topic, t);
-                                break;
-                        }
+                        case "threshold":
+                            Galmedor.HeartScore.Framework.Entities.Threshold t = new Threshold("");
+                            t.ReadFromXml(xr);
+                            this.thresholds.Add(t.topic, t);
+                            break;
                     }
                 }
-            }
-            catch (System.Exception)
-            {
-                throw;
             }
         }
 
@@ -50,10 +43,6 @@ namespace Galmedor.HeartScore.Framework.Entities
                 System.Xml.XmlTextReader reader = new XmlTextReader(stream);
                 this.ReadDecisionTree(reader);
 
-            }
-            catch (System.Exception)
-            {
-                throw;
             }
             finally
             {

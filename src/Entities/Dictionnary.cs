@@ -26,10 +26,6 @@ namespace Galmedor.HeartScore.Framework.Entities
                 xr.XmlResolver = null;
                 this.ReadDictionnary(xr);
             }
-            catch (Exception)
-            {
-                throw;
-            }
             finally
             {
                 if (ms != null)
@@ -40,24 +36,17 @@ namespace Galmedor.HeartScore.Framework.Entities
         // je read le dictionnaire
         public void ReadDictionnary(XmlReader xr)
         {
-            try
+            while (xr.Read())
             {
-                while (xr.Read())
+                if (xr.NodeType == XmlNodeType.Element)
                 {
-                    if (xr.NodeType == XmlNodeType.Element)
+                    switch (xr.LocalName)
                     {
-                        switch (xr.LocalName)
-                        {
-                            case "word":
-                                this.Add(xr.GetAttribute("label").ToString(), xr.GetAttribute("value").ToString());
-                                break;
-                        }
+                        case "word":
+                            this.Add(xr.GetAttribute("label").ToString(), xr.GetAttribute("value").ToString());
+                            break;
                     }
                 }
-            }
-            catch (Exception)
-            {
-                throw;
             }
         }
 

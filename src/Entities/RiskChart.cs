@@ -372,10 +372,6 @@ namespace Galmedor.HeartScore.Framework.Entities
 
                 ReadRiskChart(xr);                
             }
-            catch (Exception)
-            {
-                throw;
-            }
             finally
             {
                 if (ms != null)
@@ -391,72 +387,65 @@ namespace Galmedor.HeartScore.Framework.Entities
         /// <param name="xr">The xr.</param>
         public void ReadRiskChart(System.Xml.XmlReader xr)
         {
-            try
+            while (xr.Read())
             {
-                while (xr.Read())
+                if (xr.NodeType == System.Xml.XmlNodeType.Element
+                    || xr.NodeType == System.Xml.XmlNodeType.Whitespace)
                 {
-                    if (xr.NodeType == System.Xml.XmlNodeType.Element
-                        || xr.NodeType == System.Xml.XmlNodeType.Whitespace)
+                    switch (xr.LocalName)
                     {
-                        switch (xr.LocalName)
-                        {
-                            case "RiskChart":
-                                string rC = xr.GetAttribute("name");
-                                if (rC != null)
-                                {
-                                    this.name = rC;
-                                }
-                                break;
-                            case "formula":
-                                string f = xr.GetAttribute("name");
-                                if (f != null)
-                                {
-                                    this.formula = f;
-                                }
-                                break;
-                            case "Averages":
-                                this.average.ReadAverage(xr);
-                                break;
-                            case "Baselines":
+                        case "RiskChart":
+                            string rC = xr.GetAttribute("name");
+                            if (rC != null)
+                            {
+                                this.name = rC;
+                            }
+                            break;
+                        case "formula":
+                            string f = xr.GetAttribute("name");
+                            if (f != null)
+                            {
+                                this.formula = f;
+                            }
+                            break;
+                        case "Averages":
+                            this.average.ReadAverage(xr);
+                            break;
+                        case "Baselines":
 
-                                this.baselines.ReadBaseLines(xr);
-                                break;
-                            case "BetasCoefficients":
-                                this.betas.ReadBetas(xr);
-                                break;
-                            case "BMIBetasCoeff":
-                                this.bmiBetasCoeffs.ReadBMIBetasCoeff(xr);
-                                break;
-                            case "BMIAgeCoeff":
-                                this.bmiAgeCoeffs.ReadBMIAgeCoeff(xr);
-                                break;
-                            case "BMIGenderSpecSmokingCoeff":
-                                this.bMIGenderSpecSmokingCoeff.ReadBMIGenderSpecSmokingCoeff(xr);
-                                break;
-                            case "BMIGenderSpecOlderAgeGroupCoeff":
-                                this.bMIGenderSpecOlderAgeGroupCoeff.ReadBMIGenderSpecOlderAgeGroupCoeff(xr);
-                                break;
-                            case "BMIBaseLineSurvival":
-                                this.bMIBaseLineSurvival.ReadBMIBaseLineSurvival(xr);
-                                break;
-                            case "HDLSurvival":
-                                this.hDLSurvivalCollection.ReadHDLSurvival(xr);
-                                break;
-                            case "HDLBetaCoeff":
-                                this.hDLBetasCoeff.ReadHDLBetasCoeff(xr);
-                                break;
-                            case "RiskAge":
-                                this.riskAgeCollection.ReadRiskAge(xr);
-                                break;                            
-                            default:
-                                break;
-                        }
+                            this.baselines.ReadBaseLines(xr);
+                            break;
+                        case "BetasCoefficients":
+                            this.betas.ReadBetas(xr);
+                            break;
+                        case "BMIBetasCoeff":
+                            this.bmiBetasCoeffs.ReadBMIBetasCoeff(xr);
+                            break;
+                        case "BMIAgeCoeff":
+                            this.bmiAgeCoeffs.ReadBMIAgeCoeff(xr);
+                            break;
+                        case "BMIGenderSpecSmokingCoeff":
+                            this.bMIGenderSpecSmokingCoeff.ReadBMIGenderSpecSmokingCoeff(xr);
+                            break;
+                        case "BMIGenderSpecOlderAgeGroupCoeff":
+                            this.bMIGenderSpecOlderAgeGroupCoeff.ReadBMIGenderSpecOlderAgeGroupCoeff(xr);
+                            break;
+                        case "BMIBaseLineSurvival":
+                            this.bMIBaseLineSurvival.ReadBMIBaseLineSurvival(xr);
+                            break;
+                        case "HDLSurvival":
+                            this.hDLSurvivalCollection.ReadHDLSurvival(xr);
+                            break;
+                        case "HDLBetaCoeff":
+                            this.hDLBetasCoeff.ReadHDLBetasCoeff(xr);
+                            break;
+                        case "RiskAge":
+                            this.riskAgeCollection.ReadRiskAge(xr);
+                            break;                            
+                        default:
+                            break;
                     }
                 }
-            }
-            catch (Exception)
-            {
-                throw;
             }
         }
         /// <summary>

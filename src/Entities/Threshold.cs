@@ -27,45 +27,38 @@ namespace Galmedor.HeartScore.Framework.Entities
         void readStep(XmlReader xr)
         {
             Step step = new Step ();
-            try
+            while (xr.Read() && !(xr.NodeType == XmlNodeType.EndElement && xr.LocalName == "threshold"))
             {
-                while (xr.Read() && !(xr.NodeType == XmlNodeType.EndElement && xr.LocalName == "threshold"))
+                switch (xr.LocalName)
                 {
-                    switch (xr.LocalName)
-                    {
-                        case "step":
-                            step = new Step();
-                            if (xr.MoveToAttribute("value"))
-                            {
-                                step.value = xr.Value;
-                            }
-                            if (xr.MoveToAttribute("mode"))
-                            {
-                                step.mode = xr.Value;
-                            }
-                            if (xr.MoveToAttribute("compareTo"))
-                            {
-                                step.compareTo = xr.Value;
-                            }
-                            break;
-                        case "text":
-                            step.text = xr.ReadElementString();
-                            steps.Add(step);
-                            xr.MoveToContent();
-                            break;
-                        case "threshold":
-                            int i = steps.Add(step);
-                            Threshold th = new Threshold("");
-                            th.ReadFromXml(xr);
-                            step.next = th;
-                            steps[i] = step;
-                            break;
-                    }
+                    case "step":
+                        step = new Step();
+                        if (xr.MoveToAttribute("value"))
+                        {
+                            step.value = xr.Value;
+                        }
+                        if (xr.MoveToAttribute("mode"))
+                        {
+                            step.mode = xr.Value;
+                        }
+                        if (xr.MoveToAttribute("compareTo"))
+                        {
+                            step.compareTo = xr.Value;
+                        }
+                        break;
+                    case "text":
+                        step.text = xr.ReadElementString();
+                        steps.Add(step);
+                        xr.MoveToContent();
+                        break;
+                    case "threshold":
+                        int i = steps.Add(step);
+                        Threshold th = new Threshold("");
+                        th.ReadFromXml(xr);
+                        step.next = th;
+                        steps[i] = step;
+                        break;
                 }
-            }
-            catch (Exception)
-            {
-                throw;
             }
         }
     }
