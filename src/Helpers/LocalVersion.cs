@@ -274,19 +274,19 @@ namespace Galmedor.HeartScore.Framework.Helpers
        /// <returns></returns>
         public string GetAdvice(string topic, double value, double goalValue, double risk)
         {
-            string a = GetLabelName(topic, value, goalValue, risk);
-            string[] lk = a.Split(new char[] { ';' },StringSplitOptions.RemoveEmptyEntries);
+            string labelNames = GetLabelName(topic, value, goalValue, risk);
+            string[] keys = labelNames.Split(new char[] { ';' },StringSplitOptions.RemoveEmptyEntries);
 
-            string resa = "";
-            foreach (string key in lk)
+            string advice = "";
+            foreach (string key in keys)
             {
                 if (recommendations.ContainsKey(key))
                 {
-                    resa += recommendations[key].ToString();
+                    advice += recommendations[key].ToString();
 
                 }
             }  
-            return resa;
+            return advice;
         }
         /// <summary>
         /// Retourne le conseil du label passé en paramètre
@@ -295,18 +295,18 @@ namespace Galmedor.HeartScore.Framework.Helpers
         /// <returns></returns>
         public string GetLabelString(string Inlabel)
         {
-            string[] lk = Inlabel.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] keys = Inlabel.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 
-            string resa = "";
-            foreach (string key in lk)
+            string advice = "";
+            foreach (string key in keys)
             {
                 if (recommendations.ContainsKey(key))
                 {
-                    resa += recommendations[key].ToString();
+                    advice += recommendations[key].ToString();
 
                 }
             }
-            return resa;
+            return advice;
         }
 
         /// <summary>
@@ -317,19 +317,19 @@ namespace Galmedor.HeartScore.Framework.Helpers
         /// <returns></returns>
         public string GetAdviceBMI(string topic, double BMI)
         {
-            string a = GetLabelNameFromRange("BMI", BMI);
-            string[] lk = a.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+            string labelNames = GetLabelNameFromRange("BMI", BMI);
+            string[] keys = labelNames.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 
-            string resa = "";
-            foreach (string key in lk)
+            string advice = "";
+            foreach (string key in keys)
             {
                 if (recommendations.ContainsKey(key))
                 {
-                    resa += recommendations[key].ToString();
+                    advice += recommendations[key].ToString();
 
                 }
             }  
-            return resa;
+            return advice;
         }
         /// <summary>
         /// Retourne les labels correspondant au Threshold du topic
@@ -386,7 +386,7 @@ namespace Galmedor.HeartScore.Framework.Helpers
 
         private static string GetLabelNameFromThreshold(Threshold t, double value, double goalValue, double risk)
         {
-            string resa = "";
+            string labelNames = "";
 
             foreach (object itm in t.steps)
             {
@@ -415,49 +415,49 @@ namespace Galmedor.HeartScore.Framework.Helpers
                     case "greaterThan":
                         if (comparedValue > compareToValue)
                         {
-                            resa = resa + s.text + ";";
+                            labelNames = labelNames + s.text + ";";
                             if (s.next.topic != null)
-                                resa = resa + GetLabelNameFromThreshold(s.next, value, goalValue, risk) + ";";
+                                labelNames = labelNames + GetLabelNameFromThreshold(s.next, value, goalValue, risk) + ";";
 
                         }
                         break;
                     case "lessThan":
                         if (comparedValue < compareToValue)
                         {
-                            resa = resa + s.text + ";";
+                            labelNames = labelNames + s.text + ";";
                             if (s.next.topic != null)
-                                resa = resa + GetLabelNameFromThreshold(s.next, value, goalValue, risk) + ";";
+                                labelNames = labelNames + GetLabelNameFromThreshold(s.next, value, goalValue, risk) + ";";
                         }
                         break;
                     case "greaterThanAndEquals":
                         if (comparedValue >= compareToValue)
                         {
-                            resa = resa + s.text + ";";
+                            labelNames = labelNames + s.text + ";";
                             if (s.next.topic != null)
-                                resa = resa + GetLabelNameFromThreshold(s.next, value, goalValue, risk) + ";";
+                                labelNames = labelNames + GetLabelNameFromThreshold(s.next, value, goalValue, risk) + ";";
                         }
                         break;
                     case "lessThanAndEquals":
                         if (comparedValue <= compareToValue)
                         {
-                            resa = resa + s.text + ";";
+                            labelNames = labelNames + s.text + ";";
                             if (s.next.topic != null)
-                                resa = resa + GetLabelNameFromThreshold(s.next, value, goalValue, risk) + ";";
+                                labelNames = labelNames + GetLabelNameFromThreshold(s.next, value, goalValue, risk) + ";";
                         }
                         break;
                      case "equals":
                         if (comparedValue == compareToValue)
                         {
-                            resa = resa + s.text + ";";
+                            labelNames = labelNames + s.text + ";";
                             if (s.next.topic != null)
-                                resa = resa + GetLabelNameFromThreshold(s.next, value, goalValue, risk) + ";";
+                                labelNames = labelNames + GetLabelNameFromThreshold(s.next, value, goalValue, risk) + ";";
                         }
                         break;
                 }
 
             }
 
-            return resa;
+            return labelNames;
         }
     }
 }
