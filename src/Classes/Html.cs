@@ -170,7 +170,7 @@ namespace Galmedor.HeartScore.Framework.Classes {
 				html.Append(session.formula.ExamSbp.ToString() + " " + session.formula.SbpUnitDefault);
 				html.Append("</td>");
 				html.Append("<td>");
-				html.Append(new StringBuilder().AppendFormat(session.Translate("orLess"), session.formula.GoalSbp + " " + session.formula.SbpUnitDefault));
+				html.AppendFormat(session.Translate("orLess"), session.formula.GoalSbp + " " + session.formula.SbpUnitDefault);
 				html.Append("</td>");
 				html.Append("</tr>");
 
@@ -182,7 +182,7 @@ namespace Galmedor.HeartScore.Framework.Classes {
 				html.Append(Converters.CholesterolValueString(session.formula.ExamCholesterol, session.formula.CholesterolUnitDisplay, false));
 				html.Append("</td>");
 				html.Append("<td>");
-				html.Append(new StringBuilder().AppendFormat(session.Translate("orLess"), Converters.CholesterolValueString(session.formula.GoalCholesterol, session.formula.CholesterolUnitDisplay, false)));
+				html.AppendFormat(session.Translate("orLess"), Converters.CholesterolValueString(session.formula.GoalCholesterol, session.formula.CholesterolUnitDisplay, false));
 				html.Append("</td>");
 				html.Append("</tr>");
 
@@ -195,7 +195,7 @@ namespace Galmedor.HeartScore.Framework.Classes {
 					html.Append(Converters.CholesterolValueString(session.formula.ExamCholHDL, session.formula.CholesterolUnitDisplay, false));
 					html.Append("</td>");
 					html.Append("<td>");
-					html.Append(new StringBuilder().AppendFormat(session.Translate("greaterThan"), Converters.CholesterolValueString(session.formula.GoalHDL, session.formula.GoalUnit, false)));
+					html.AppendFormat(session.Translate("greaterThan"), Converters.CholesterolValueString(session.formula.GoalHDL, session.formula.GoalUnit, false));
 					html.Append("</td>");
 					html.Append("</tr>");
 				}
@@ -255,7 +255,7 @@ namespace Galmedor.HeartScore.Framework.Classes {
 			html.Append("</td>");
 			html.Append("<td>");
 			if (session.formula.GoalRisk > session.formula.ExamRisk) {
-				html.Append(new StringBuilder().AppendFormat(session.Translate("orLess"), session.formula.GoalRisk.ToString() + "%"));
+				html.AppendFormat(session.Translate("orLess"), session.formula.GoalRisk.ToString() + "%");
 			}
 			else {
 				html.Append(session.formula.GoalRisk.ToString() + "%");

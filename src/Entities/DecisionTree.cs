@@ -24,7 +24,7 @@ namespace Galmedor.HeartScore.Framework.Entities
                     switch (xr.LocalName)
                     {
                         case "threshold":
-                            Galmedor.HeartScore.Framework.Entities.Threshold t = new Threshold("");
+                            Threshold t = new Threshold("");
                             t.ReadFromXml(xr);
                             this.thresholds.Add(t.topic, t);
                             break;
